@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour modes for AI aircraft.
+/// </summary>
+public enum AIState{
+	patrol,
+	chase,
+	evade,
+	avoidCollision
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Height above ground in three bands.
+/// </summary>
+public enum DistToGround	{
+	low,
+	medium,
+	high
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Kinds of enemy units.
+/// </summary>
+public enum EnemyType{
+	airplane,
+	boat
+}

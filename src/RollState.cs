@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Roll command, where none means no roll input.
+/// </summary>
+public enum RollState	{
+	left,
+	right,
+	levelOut,
+	none
+}
