@@ -131,7 +131,7 @@ public class CoCGameState : MonoBehaviour
 
     void Update()
     {
-        if (MenuManager.menuState == MenuManager.MenuState.offScreen)
+        if (MenuManager.menuState == MenuManager.MenuState.none)
         {
             switch (gameState)
             {

@@ -67,7 +67,7 @@ public class EnemySpawner : MonoBehaviour {
 			
 		}
 		
-		if(guardPoint == null && enemyType == EnemyType.plane) {
+		if(guardPoint == null && enemyType == EnemyType.airplane) {
 		
 			Debug.Log("Warning - No Guard Point---------------------------");
 			
@@ -158,7 +158,7 @@ public class EnemySpawner : MonoBehaviour {
 				if(target !=null) {
 					
 					//Sets the target the enemy will attack
-					if(enemyType == EnemyType.plane && go.GetComponent<AirUnitAI>() != null) {
+					if(enemyType == EnemyType.airplane && go.GetComponent<AirUnitAI>() != null) {
 						
 						go.GetComponent<AirUnitAI>().player = target;
 						

@@ -152,8 +152,8 @@ public class GunManager : MonoBehaviour
 				
 			}//end right side shoot
 			
-			// In first person, shots follow the camera so they go where the player is looking.
-			if(isPlayer && camera != null && CameraCustom.camView == CameraCustom.CameraView.firstPerson) 
+			// In the forward view, shots follow the camera so they go where the player is looking.
+			if(isPlayer && camera != null && CameraCustom.camView == CamView.front) 
 			{
 				
 				rot = camera.transform.rotation;
@@ -267,7 +267,7 @@ public class GunManager : MonoBehaviour
 		
 		Quaternion rot = transform.rotation;
 			
-		if(isPlayer && camera != null && CameraCustom.camView == CameraCustom.CameraView.firstPerson) {
+		if(isPlayer && camera != null && CameraCustom.camView == CamView.front) {
 			
 			rot = camera.transform.rotation;
 			

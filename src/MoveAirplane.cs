@@ -233,7 +233,7 @@ public class MoveAirplane : MonoBehaviour {
 			
 			float deltaX=Input.mousePosition.x-oldMouseX;
 			
-			if((deltaX>0 && CameraCustom.camView==CamView.cockpit)||(deltaX<0 && CameraCustom.camView==CamView.rear)){
+			if((deltaX>0 && CameraCustom.camView==CamView.front)||(deltaX<0 && CameraCustom.camView==CamView.rear)){
 				// A right roll needs the current bank above 270 degrees; a left roll needs it
 				// below 90.
 				if(eulerAngles.z>270.0f && (Mathf.Abs(deltaX)/Screen.width)*100>dragDistance) {
@@ -241,7 +241,7 @@ public class MoveAirplane : MonoBehaviour {
 					rollState=RollState.right;
 				}				
 			}
-			else if((deltaX<0 && CameraCustom.camView==CamView.cockpit)||(deltaX>0 && CameraCustom.camView==CamView.rear)){
+			else if((deltaX<0 && CameraCustom.camView==CamView.front)||(deltaX>0 && CameraCustom.camView==CamView.rear)){
 				if(eulerAngles.z<90.0f && (Mathf.Abs(deltaX)/Screen.width)*100>dragDistance) {
 					animation.Play("rollLeft");
 					rollState=RollState.left;//flight & input get added seperately
