@@ -2303,6 +2303,7 @@ public class MenuManager : MonoBehaviour {
                 isSet = true;
                 count = 0;
                 QualitySettings.currentLevel = wantedQualityLevel;
+                PlayerPrefs.SetString("QualityLevel", wantedQualityLevel.ToString());
                 // Control returns to whatever prevState held when the quality screen was opened:
                 // extras from the Extras menu, or options from the pause flow.
                 menuState = prevState;
