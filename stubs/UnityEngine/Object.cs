@@ -88,7 +88,14 @@ namespace UnityEngine
 			foreach (RequireComponent need in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(need.type) == null) AddComponent(need.type);
 			Component c = Attach((Component)Activator.CreateInstance(type, true));
-			if (c is MonoBehaviour b && Engine.IsRunning(this)) Engine.Wake(b);
+			if (c is MonoBehaviour b)
+			{
+				// As the engine's serializer does, a script's public arrays and strings start empty, not null.
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (f.GetValue(c) == null && f.FieldType == typeof(string)) f.SetValue(c, "");
+					else if (f.GetValue(c) == null && f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				if (Engine.IsRunning(this)) Engine.Wake(b);
+			}
 			return c;
 		}
 
