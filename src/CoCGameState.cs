@@ -246,12 +246,12 @@ public class CoCGameState : MonoBehaviour
 	        {
 				// These maps end their chapter with a cinematic, chosen by whether the full
 				// version is active.
-				if (Application.loadedLevelName == "Map_3" && !isFullVersion) //if we are on world 3
+				if (Application.loadedLevelName == "Map_3" && !MenuManager.isFullVersion) //if we are on world 3
 				{
 					gameState = GameState.gCinematic;
 					loadNewLevel("Cinematic");
 				}
-				else if(Application.loadedLevelName == "Map_6" && isFullVersion)
+				else if(Application.loadedLevelName == "Map_6" && MenuManager.isFullVersion)
 				{
 					gameState = GameState.gCinematic;
 					loadNewLevel("Cinematic");
@@ -355,6 +355,7 @@ public class CoCGameState : MonoBehaviour
 			case "Map_9":
 				if(finalScore > PlayerPrefs.GetInt("GameState Map_9"))
 				{
+	                PlayerPrefs.SetInt("GameState Map_9", finalScore);
 				}
 				break;
         }

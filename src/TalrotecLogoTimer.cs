@@ -39,13 +39,13 @@ public class TalrotecLogoTimer : MonoBehaviour
 				Application.LoadLevel("Menu");
 				
 			}//end logo
-			else if(Application.loadedLevelName == "Cinematic" && !CoCGameState.isFullVersion) 
+			else if(Application.loadedLevelName == "Cinematic" && !MenuManager.isFullVersion) 
 			{
 				
 				CoCGameState.loadNewLevel("Menu");
 				
 			}//end cin and lite
-			else if (Application.loadedLevelName == "Cinematic" && CoCGameState.isFullVersion) 
+			else if (Application.loadedLevelName == "Cinematic" && MenuManager.isFullVersion) 
 			{
 				
 				CoCGameState.loadNewLevel("Map_7");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 34: clouds and mist, the menu camera, wreckage, particle emission and loading screens.</summary>
+/// <summary>Job 34: clouds and mist, the menu camera, wreckage and particle emission (loading screens: MissionTests).</summary>
 public class SceneryTests
 {
 	public SceneryTests() { Game.Start(); }
@@ -66,18 +66,5 @@ public class SceneryTests
 		QualitySettings.currentLevel = QualityLevel.Fastest;
 		Host.Wait(3f);
 		Assert.False(smoke.emit);
-	}
-
-	[Fact]
-	public void LoadingScreenCoversALoadIntoASceneWithoutGameState()
-	{
-		MenuManager.isFullVersion = false;
-		Game.Mission("Campaign", "Level 3");
-		GameObject.Find("Supply Depot").GetComponent<HealthBehaviour>().decHealth(999);
-		Host.Frames(4);
-		Assert.Equal("Cinematic", Application.loadedLevelName);
-		Assert.Equal(new Rect(0, 0, 800, 480), Game.Control("loadingScreen").rect);
-		Host.Wait(6.5f);
-		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 }
