@@ -17,6 +17,7 @@ public static class Host
 	public static void Start(string prefsFile)
 	{
 		Engine.Reset();
+		UnityEngine.Random.InitState(Environment.TickCount);
 		Screen.SetResolution(800, 480, false);
 		Time.captureFramerate = FramesPerSecond;
 		PlayerPrefs.file = prefsFile;

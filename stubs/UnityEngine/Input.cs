@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, LeftShift, R }
+	public enum KeyCode { Space, LeftShift, R }
 
 	public static class Input
 	{
