@@ -367,10 +367,10 @@ public static class Scenes
 		Kit kit = Weapons();
 		GameState("GameState", 1, 1);
 		Transform runway = GroundAndRunway();
-		GameObject objective = Make("Supply Depot", new Vector3(0, 200, 5200), null, "Enemy");
+		GameObject objective = Make("Supply Depot", new Vector3(0, 300, 5200), null, "Enemy");
 		Health(objective, 20, kit.explosion, HealthBehaviour.TargetDisplayPriority.HIGH, "destroyMarker");
 		objective.AddComponent<Objective>();
-		Box(objective, new Vector3(80, 500, 80), false);
+		Box(objective, new Vector3(80, 600, 80), false);
 		GameObject carrier = Make("Carrier", new Vector3(150, 10, 200), null, "Friend");
 		Health(carrier, 60, kit.explosion, HealthBehaviour.TargetDisplayPriority.HIGH, "defendMarker");
 		carrier.AddComponent<DefenseObjective>();

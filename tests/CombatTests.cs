@@ -25,7 +25,7 @@ public class CombatTests
 	/// <summary>Flies at the depot until the reticle locks it.</summary>
 	static void LockDepot()
 	{
-		FlyFrom(new Vector3(0, 200, 4200), Vector3.forward);
+		FlyFrom(new Vector3(0, 300, 4200), Vector3.forward);
 		for (int i = 0; i < 60 && MissileLock.target == null; i++) Host.Frames(1);
 		Assert.Same(Depot, MissileLock.target);
 	}
@@ -35,7 +35,7 @@ public class CombatTests
 	[Fact]
 	public void SpaceFiresAlternatingGunsAtTheFireRateAndHitsTakeDamage()
 	{
-		FlyFrom(new Vector3(0, 200, 4200), Vector3.forward);
+		FlyFrom(new Vector3(0, 300, 4200), Vector3.forward);
 		Engine.SetKey(KeyCode.Space, true);
 		Host.Frames(1);
 		Transform jet = Game.Player.transform;
@@ -129,7 +129,7 @@ public class CombatTests
 		Assert.Null(MissileLock.target);
 
 		MenuManager.aimAssist = true;
-		Game.Place(Game.Player, new Vector3(0, 200, 4500), new Vector3(0.08f, 0, 1));
+		Game.Place(Game.Player, new Vector3(0, 300, 4500), new Vector3(0.08f, 0, 1));
 		Host.Wait(1.2f);
 		Assert.Same(Depot, MissileLock.target);
 		float before = Vector3.Angle(Game.Player.transform.forward, Depot.transform.position - Game.Player.transform.position);
