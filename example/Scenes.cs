@@ -428,7 +428,7 @@ public static class Scenes
 		EnduranceSpawner rounds = state.AddComponent<EnduranceSpawner>();
 		GameObject player = Player(kit, null, GroundAndRunway());
 
-		GameObject jet = Engine.Prefab(EnemyJet(kit));
+		GameObject jet = kit.jet;
 		jet.AddComponent<EnduranceObjective>().isAirTarget = true;
 		GameObject[] boats = new GameObject[4];
 		for (int i = 0; i < boats.Length; i++)
