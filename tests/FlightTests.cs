@@ -27,9 +27,7 @@ public class FlightTests
 	[Fact]
 	public void ThrottleSetsTheSpeedAndBoostRaisesItForItsBuffer()
 	{
-		Host.Hold(740, 287);
-		Host.Wait(3.5f);
-		Host.Release();
+		Game.ThrottleDown(3.5f);
 		Assert.Equal(0f, Throttle.throttleBarPos, 0.1f);
 		Assert.InRange(Throttle.speed, 0f, Throttle.landingSpeed);
 		Assert.Equal(Color.red, GUI.drawn.Single(c => c.depth == 1 && c.kind == "Label").color);
@@ -121,9 +119,7 @@ public class FlightTests
 		Assert.True(LandingSensor.isLanded);
 		TakeOff();
 		Assert.False(LandingSensor.isLanded);
-		Host.Hold(740, 287);
-		Host.Wait(1f);
-		Host.Release();
+		Game.ThrottleDown(1f);
 		Host.Wait(10f);
 		Assert.True(Throttle.speed < Throttle.upliftSpeed);
 		float height = Jet.position.y;

@@ -66,9 +66,12 @@ public static class Game
 
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
-	public static T[] All<T>() where T : Component
+	/// <summary>Holds the throttle slider at its bottom for that long, then lets go.</summary>
+	public static void ThrottleDown(float seconds)
 	{
-		return Engine.Live().SelectMany(go => go.GetComponentsInChildren<T>()).Distinct().ToArray();
+		Host.Hold(740, 287);
+		Host.Wait(seconds);
+		Host.Release();
 	}
 
 	/// <summary>A private field of one of the game's scripts, read as the script sees it.</summary>

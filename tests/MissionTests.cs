@@ -10,12 +10,7 @@ public class MissionTests
 	static HealthBehaviour Health(string name) { return GameObject.Find(name).GetComponent<HealthBehaviour>(); }
 
 	/// <summary>Throttle down on the runway until the jet stands still.</summary>
-	static void LandSlowly()
-	{
-		Host.Hold(740, 287);
-		Host.Wait(4f);
-		Host.Release();
-	}
+	static void LandSlowly() { Game.ThrottleDown(4f); }
 
 	[Fact]
 	public void DestroyingTheObjectivesAndLandingSlowlyCompletesTheMission()
