@@ -28,7 +28,7 @@ public class CloudMovement : MonoBehaviour
 
         // The first call is staggered by a random 0 to 4 seconds so clouds do not all change
         // direction together; until then the cloud stays still.
-        InvokeRepeating("RandomizeMoveAndRotate", Time.time + Random.Range(0, 5), 5.0f);
+        InvokeRepeating("RandomizeMoveAndRotate", Random.Range(0, 5), 5.0f);
 	}
 
     void Update()

@@ -26,7 +26,7 @@ public class Roll : MonoBehaviour {
 		}
 		myTransform = gameObject.GetComponent<Transform>();
 		// The target side is rechecked every 2 seconds.
-		InvokeRepeating("whatSideIsTargetOn", Time.time, 2);
+		InvokeRepeating("whatSideIsTargetOn", 0, 2);
 	}
 
 	void LateUpdate () {

@@ -79,11 +79,11 @@ public class EnemyTests
 	{
 		Mission("Level 1");
 		AirUnitAI jet = Jets.Single().GetComponent<AirUnitAI>();
-		// Held still, away from the spawn point, with its target off to the left, until Roll looks for the target's side.
+		// Held still, away from the spawn point, with its target off to the left, until Roll looks for the target's side, 2 s after the spawn.
 		Game.Place(jet.gameObject, new Vector3(0, 1500, 1000), Vector3.forward);
 		jet.enabled = false;
 		jet.targetVect = jet.transform.TransformPoint(-500, 0, 100);
-		Host.Wait(9f);
+		Host.Wait(3f);
 		Assert.Equal(RollState.left, jet.roll.rollState);
 		float bank = jet.roll.transform.localEulerAngles.z;
 		Assert.InRange(bank, 1f, jet.roll.maxRoll + 1f);

@@ -11,6 +11,8 @@ public class SceneryTests
 	public void CloudsWanderInTheirBoxAndTurnTheMistOnInside()
 	{
 		Game.ToMenu();
+		// A minute at the menu first: the cloud still starts moving within its first few seconds.
+		Host.Wait(60f);
 		Game.Click("Extras", "Practice");
 		Host.Frames(2);
 		Game.Click("Play");
@@ -18,7 +20,9 @@ public class SceneryTests
 		Vector3 start = cloud.transform.position;
 		ParticleEmitter mist = GameObject.Find("Mist").GetComponent<ParticleEmitter>();
 		Assert.False(mist.emit);
-		Host.Wait(30f);
+		Host.Wait(6f);
+		Assert.NotEqual(start, cloud.transform.position);
+		Host.Wait(24f);
 		Assert.NotEqual(start, cloud.transform.position);
 		Assert.InRange(Vector3.Distance(start, cloud.transform.position), 0.1f, 87f);
 
