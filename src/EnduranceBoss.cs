@@ -11,7 +11,8 @@ public class EnduranceBoss : MonoBehaviour {
 
     void OnDestroy()
     {
-        // Any destruction, including a scene unload, reports the kill and adds score.
-        enduranceSpawner.BossDestroyed(bossScore);
+        // A destruction in play reports the kill and adds score; a scene unload does not.
+        if (CoCGameState.gameState == CoCGameState.GameState.gPlay)
+            enduranceSpawner.BossDestroyed(bossScore);
     }
 }

@@ -12,7 +12,9 @@ public class EnduranceObjective : MonoBehaviour {
 
     void OnDestroy()
     {
-        // Reports a kill whenever this object is destroyed, scene unloads included.
-        enduranceSpawner.EnemyDestroyed(objectiveScore, isAirTarget);
+        // Reports a kill when this object is destroyed in play; a scene unload after the game ends
+        // or from the pause menu reports nothing.
+        if (CoCGameState.gameState == CoCGameState.GameState.gPlay)
+            enduranceSpawner.EnemyDestroyed(objectiveScore, isAirTarget);
     }
 }

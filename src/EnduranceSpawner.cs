@@ -90,7 +90,7 @@ public class EnduranceSpawner : MonoBehaviour {
             SpawnBoss();
         }
 
-        else if (objectivesToDestroy <= 0)
+        else if (!bossMode && objectivesToDestroy <= 0)
         {
             NextRound();
         }
@@ -120,15 +120,15 @@ public class EnduranceSpawner : MonoBehaviour {
     {
         // Example: a 500 point boss on round 5 gives 500 * 10 = 5000.
         currentScore += enemyScore * (roundNumber * 2);
-        bossMode = false;
 
         // Clears remaining escorts before the next round; their OnDestroy calls still report kills
-        // and score.
+        // and score, at once and in boss mode, so they count toward this round and not the next.
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (GameObject go in enemies)
         {
-            Destroy(go);
+            DestroyImmediate(go);
         }
+        bossMode = false;
 
         NextRound();
     }

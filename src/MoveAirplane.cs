@@ -435,12 +435,11 @@ public class MoveAirplane : MonoBehaviour {
 	}
 	//---------------------------------------------------
 	private void OnDestroy() {
-		// In survival mode the score is shown and GameOver loaded whenever the aircraft is
-		// destroyed.
+		// In survival mode the score is shown and GameOver loaded when the aircraft is destroyed
+		// with no health left; a scene change that takes it along leaves both alone.
 		if(MenuManager.gameMode==MenuManager.GameMode.survival) {
 			EnduranceSpawner es=FindObjectOfType(typeof(EnduranceSpawner)) as EnduranceSpawner;
-			//necessary if hp is drained the old fasion way and isn't zero
-			if(es!=null) {
+			if(es!=null && hb!=null && hb.health<=0) {
 				es.ShowScore();
 				CoCGameState.loadNewLevel("GameOver");
 			}

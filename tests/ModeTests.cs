@@ -57,13 +57,19 @@ public class ModeTests
 		Assert.InRange(Vector3.Distance(boss.transform.position, spawn.position), 380f, 420f);
 
 		GameObject[] escorts = Engine.Live().Where(go => go.name == "Enemy Jet(Clone)").ToArray();
-		Assert.NotEmpty(escorts);
+		Assert.True(escorts.Length > 1);
+		escorts[0].GetComponent<HealthBehaviour>().decHealth(9999);
+		Host.Frames(1);
+		Assert.Equal(5, Game.Field<int>(Rounds, "roundNumber"));
 		int before = Score;
 		boss.GetComponent<HealthBehaviour>().decHealth(9999);
 		Host.Frames(1);
 		Assert.True(Score >= before + 5000);
 		Assert.All(escorts, escort => Assert.False(escort));
 		Assert.Equal(6, Game.Field<int>(Rounds, "roundNumber"));
+		// The cleared escorts count in the boss round, not against the next one.
+		Assert.Equal(16 + 9, Game.Field<int>(Rounds, "objectivesToDestroy"));
+		Assert.Equal(0, Game.Field<int>(Rounds.airplaneSpawner, "currEnemies"));
 	}
 
 	[Fact]

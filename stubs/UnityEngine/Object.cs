@@ -39,6 +39,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, Time.time + t); }
 
+		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -61,7 +63,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keptOnLoad, isPrefab;
+		internal bool keptOnLoad, isPrefab, dying;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
