@@ -169,7 +169,7 @@ public class MoveAirplane : MonoBehaviour {
 			pitch=-Input.acceleration.z-Mathf.Abs(accelCalibrated.z);
 			//pitch up +, pith down -
 			
-			yaw=-Input.acceleration.y-accelCalibrated.y;
+			yaw=-Input.acceleration.y+accelCalibrated.y;
 			//yaw right -, yaw left +	
 		}
 		else {

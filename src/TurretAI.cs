@@ -86,8 +86,8 @@ public class TurretAI : MonoBehaviour {
 			shootAngle = tempShootAngle * 0.5f;
 			agroDistance = tempAgroDis * 0.5f;
 			gunManager.fireRate = tempFireRate * 0.5f;
-			gunManager.lockonTime = tempLockTime * 0.5f;
-			gunManager.reloadTime = tempReload * 0.5f;
+			gunManager.lockonTime = tempLockTime * 2f;
+			gunManager.reloadTime = tempReload * 2f;
 			if(hb != null) {
 				int newhp;
 				// Halving can truncate to zero, so easy health is held at least 1 to keep the
@@ -108,8 +108,8 @@ public class TurretAI : MonoBehaviour {
 			shootAngle = tempShootAngle * 2f;
 			agroDistance = tempAgroDis * 1.5f;
 			gunManager.fireRate = tempFireRate * 2f;
-			gunManager.lockonTime = tempLockTime * 2f;
-			gunManager.reloadTime = tempReload * 2f;
+			gunManager.lockonTime = tempLockTime * 0.5f;
+			gunManager.reloadTime = tempReload * 0.5f;
 			if(hb != null) {
 				// Hard doubles health with no floor, so a starting health of 0 stays 0.
 				hb.health = hb.maxHealth = (int)(tempHealth * 2f);

@@ -33,6 +33,9 @@ public class EnemyTests
 		AirUnitAI jet = Jets.Single().GetComponent<AirUnitAI>();
 		Assert.Equal(10, jet.hp.maxHealth);
 		Assert.Equal(3f, jet.gunManager.fireRate);
+		TurretAI turret = GameObject.Find("Turrets").GetComponentsInChildren<TurretAI>()[0];
+		Assert.Equal(6f, turret.gunManager.lockonTime);
+		Assert.Equal(10f, turret.gunManager.reloadTime);
 		Host.Frames(1);
 		Assert.Equal(AIState.patrol, jet.state);
 
