@@ -123,6 +123,7 @@ public class CoCGameState : MonoBehaviour
         objectivesToDestroy = ObjectivesToDestroy;
         objectivesToDefend = ObjectivesToDefend;
         destMsgCountdown = destroyedMsgTimer;
+        defendWarningCount = defendWarningTimer;
         reset();
         // Runs once a second as well as every frame during play, so the sorted list exists before
         // the first OnGUI.

@@ -68,6 +68,8 @@ public class MissionTests
 		Health("Carrier").decHealth(5);
 		Host.Frames(1);
 		Assert.True(Game.Drawn("Warning - Your Objective is Under Attack"));
+		Host.Wait(2f);
+		Assert.True(Game.Drawn("Warning - Your Objective is Under Attack"));
 		Health("Carrier").decHealth(999);
 		Host.Frames(3);
 		Assert.Equal("GameOver", Application.loadedLevelName);
