@@ -864,7 +864,6 @@ public class MenuManager : MonoBehaviour {
             if (GUI.Button(new Rect(menuButtonL[0], menuButtonT[0], menuButtonW, menuButtonH), "Practice"))
             {
                 // Practice is launched as campaign mode so the campaign game-over screen is used.
-                // The free-version branch below leaves gameMode as it was.
                 gameMode = GameMode.campaign;
                 levelToLoad = "Map_Practice";
                 menuState = MenuState.none;
@@ -908,6 +907,7 @@ public class MenuManager : MonoBehaviour {
         {
             if (GUI.Button(new Rect(menuButtonL[0], menuButtonT[0], menuButtonW, menuButtonH), "Practice"))
             {
+                gameMode = GameMode.campaign;
                 levelToLoad = "Map_Practice";
                 menuState = MenuState.none;
                 CoCGameState.gameState = CoCGameState.GameState.gPause;

@@ -235,5 +235,18 @@ public class MenuTests
 		Assert.True(Game.Drawn("-- Game Modes --"));
 		Game.Click("Campaign", "Easy", "Level 5");
 		Assert.True(Game.Drawn("Yes"));
+
+		// Practice, the first thing played after a start, ends in the campaign's game-over screen.
+		Game.Restart();
+		MenuManager.isFullVersion = false;
+		Game.ToMenu();
+		Game.Click("Extras", "Practice");
+		Host.Frames(2);
+		Game.Click("Play");
+		Game.Player.GetComponent<HealthBehaviour>().decHealth(999);
+		Host.Frames(3);
+		Assert.Equal("GameOver", Application.loadedLevelName);
+		Host.Frames(1);
+		Assert.True(Game.Drawn("Retry"));
 	}
 }
