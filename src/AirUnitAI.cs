@@ -451,7 +451,7 @@ public class AirUnitAI : MonoBehaviour
 			float currentXEuler = myTransform.localEulerAngles.x;
 			Vector3 euler;
 			// Eases pitch back toward the allowed band when the euler X lies outside it.
-			if(currentXEuler < maxEulerX && currentXEuler > minEulerX * 2f)
+			if(currentXEuler < maxEulerX && currentXEuler > maxEulerX * 0.5f)
 			{
 				euler = myTransform.localEulerAngles;
 				euler.x = maxEulerX;
@@ -514,9 +514,12 @@ public class AirUnitAI : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		// The player's reticle entering the trigger counts as a lock; it clears playerLockTimeout
-		// seconds after exiting.
+		// seconds after exiting, unless the reticle comes back first.
 		if(other.name == "ReticleCollider")
+		{
 			playerHasLockon = true;
+			CancelInvoke("PlayerDoesntHaveLockon");
+		}
 		
 		//need to make sure explosion doesn't harm enemy
 		else if(other.tag != "Missile")

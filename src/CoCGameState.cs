@@ -452,9 +452,11 @@ public class CoCGameState : MonoBehaviour
         {
             if (displayableTargets[i] == null || displayableTargets[i].health <= 0)
             {
-                // Swap-remove: the last entry fills the hole and the count shrinks.
+                // Swap-remove: the last entry fills the hole and the count shrinks; the slot is then
+                // checked again for the entry moved into it.
                 displayableTargets[i] = displayableTargets[numOfHlthBhvrs - 1];
                 displayableTargets[numOfHlthBhvrs -= 1] = null;
+                i--;
                 continue;
             }
             screenPos[cnt] = displayableTargets[i].cam.WorldToScreenPoint(displayableTargets[i].transform.position);
@@ -470,9 +472,9 @@ public class CoCGameState : MonoBehaviour
             cnt = i;
             for (int j = i; j < screenPos.Length; j++)
             {
-                // Only positive depths are picked, so targets behind the camera sink toward the
-                // end.
-                if (screenPos[j].z < distance && screenPos[j].z > 0)
+                // Only positive depths are picked, and any beats a depth at or below zero, so
+                // targets behind the camera sink toward the end.
+                if ((screenPos[j].z < distance || distance <= 0) && screenPos[j].z > 0)
                 {
                     distance = screenPos[j].z;
                     cnt = j;

@@ -114,8 +114,8 @@ public class HUDWeapons : MonoBehaviour
 	void OnGUI() 
 	{
 		
-		// OnGUI runs several times per frame, so one key release can add ammo more than once.
-		if (Input.GetKeyUp (KeyCode.R))
+		// OnGUI runs several times per frame, so the key release is read on the repaint alone.
+		if (Input.GetKeyUp (KeyCode.R) && Event.current.type == EventType.Repaint)
 		{
 			gunManager.missileAmmo += 10;
 		}

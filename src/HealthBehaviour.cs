@@ -27,6 +27,8 @@ public class HealthBehaviour : MonoBehaviour {
 	
 	private float healthPercentage;
 	
+	private bool exploded; // set by the first explode, so later hits before the destroy don't repeat it
+	
 	public TargetDisplayPriority priority = TargetDisplayPriority.LOW;
 	
 	private void Awake() 
@@ -124,8 +126,7 @@ public class HealthBehaviour : MonoBehaviour {
 		if(health <= 0) 
 		{
 			
-			// explode may run more than once if further hits come in the same frame before the
-			// destroy takes effect.
+			// Further hits in the same frame, before the destroy takes effect, find it exploded.
 			explode();
 			
 			
@@ -138,8 +139,9 @@ public class HealthBehaviour : MonoBehaviour {
 	
 	public void explode() 
 	{
-		if(invincible == false) 
+		if(invincible == false && !exploded) 
 		{
+			exploded = true;
 			
 			
 			//if the object has an explosion associated with it instantiate

@@ -2109,7 +2109,7 @@ public class MenuManager : MonoBehaviour {
             menuState = MenuState.pleaseWait;
             extraState = ExtrasMenu.none;
             wantedQualityLevel = QualityLevel.Fantastic;
-            Invoke("GoToWantedQuality", Time.time + 1f);
+            Invoke("GoToWantedQuality", 1f);
         }
         else if (GUI.Button(new Rect(menuButtonL[1], menuButtonT[3], menuButtonW, menuButtonH), "Back"))
         {

@@ -34,6 +34,15 @@ namespace UnityEngine
 		public override string ToString() { return kind + " \"" + text + "\" " + rect + " " + color + " depth " + depth; }
 	}
 
+	/// <summary>The stand-in calls OnGUI once a frame, as the repaint.</summary>
+	public sealed class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
+	public enum EventType { Repaint }
+
 	public static class GUI
 	{
 		static readonly GUISkin defaultSkin = new GUISkin();

@@ -193,6 +193,8 @@ namespace UnityEngine
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+
 		internal MethodInfo Message(string name) { return Engine.FindMethod(GetType(), name); }
 	}
 
