@@ -74,6 +74,15 @@ public static class Game
 		Host.Release();
 	}
 
+	/// <summary>The Player's health gone: GameOver loads and draws its screen.</summary>
+	public static void ShootDownThePlayer()
+	{
+		Player.GetComponent<HealthBehaviour>().decHealth(999);
+		Host.Frames(3);
+		Assert.Equal("GameOver", Application.loadedLevelName);
+		Host.Frames(1);
+	}
+
 	/// <summary>A private field of one of the game's scripts, read as the script sees it.</summary>
 	public static T Field<T>(object script, string name)
 	{

@@ -243,10 +243,7 @@ public class MenuTests
 		Game.Click("Extras", "Practice");
 		Host.Frames(2);
 		Game.Click("Play");
-		Game.Player.GetComponent<HealthBehaviour>().decHealth(999);
-		Host.Frames(3);
-		Assert.Equal("GameOver", Application.loadedLevelName);
-		Host.Frames(1);
+		Game.ShootDownThePlayer();
 		Assert.True(Game.Drawn("Retry"));
 	}
 }

@@ -83,10 +83,7 @@ public class MissionTests
 		Assert.True(Game.Drawn("Play"));
 
 		Game.Click("Play");
-		Game.Player.GetComponent<HealthBehaviour>().decHealth(999);
-		Host.Frames(3);
-		Assert.Equal("GameOver", Application.loadedLevelName);
-		Host.Frames(1);
+		Game.ShootDownThePlayer();
 		Game.Click("Main Menu");
 		Host.Frames(2);
 		Assert.Equal("Menu", Application.loadedLevelName);

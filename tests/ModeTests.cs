@@ -90,10 +90,7 @@ public class ModeTests
 		Assert.Equal("Map_Endurance1", Application.loadedLevelName);
 		Assert.True(Game.Drawn("Objective\nStay alive as long as possible."));
 		Game.Click("Play");
-		Game.Player.GetComponent<HealthBehaviour>().decHealth(999);
-		Host.Frames(3);
-		Assert.Equal("GameOver", Application.loadedLevelName);
-		Host.Frames(1);
+		Game.ShootDownThePlayer();
 		Assert.Equal(new[] { "Game Over", "Your Score:", "0", "High Score:", "104" }, GUI.drawn.Where(c => c.kind == "Label").Select(c => c.text));
 		Game.Click("Menu");
 		Host.Frames(2);
