@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CloudMovement : MonoBehaviour
 {	
-    Transform myTransfrom;
+    Transform myTransform;
     Vector3 minPos;
     Vector3 maxPos;
     float moveX;
@@ -18,11 +18,11 @@ public class CloudMovement : MonoBehaviour
 	
 	void Awake ()
 	{
-		myTransfrom = GetComponent<Transform>();
+		myTransform = GetComponent<Transform>();
 
         float distFromCenter = 50.0f;
 
-        Vector3 center = myTransfrom.localPosition;
+        Vector3 center = myTransform.localPosition;
         minPos = new Vector3( center.x - distFromCenter, center.y - distFromCenter, center.z - distFromCenter);
         maxPos = new Vector3(center.x + distFromCenter, center.y + distFromCenter, center.z + distFromCenter);
 
@@ -33,15 +33,15 @@ public class CloudMovement : MonoBehaviour
 
     void Update()
     {
-        myTransfrom.Translate(moveX * Time.deltaTime, moveY * Time.deltaTime, moveZ * Time.deltaTime);
-        myTransfrom.Rotate(0.0f, rotateY * Time.deltaTime, 0.0f);
+        myTransform.Translate(moveX * Time.deltaTime, moveY * Time.deltaTime, moveZ * Time.deltaTime);
+        myTransform.Rotate(0.0f, rotateY * Time.deltaTime, 0.0f);
         // Clamping after the move keeps the cloud inside its cube even when a random velocity
         // pushes it outward.
-        Vector3 newPos = myTransfrom.localPosition;
+        Vector3 newPos = myTransform.localPosition;
         newPos.x = Mathf.Clamp(newPos.x, minPos.x, maxPos.x);
         newPos.y = Mathf.Clamp(newPos.y, minPos.y, maxPos.y);
         newPos.z = Mathf.Clamp(newPos.z, minPos.z, maxPos.z);
-        myTransfrom.localPosition = newPos;
+        myTransform.localPosition = newPos;
     }
 
     void RandomizeMoveAndRotate()

@@ -74,7 +74,7 @@ public class MenuManager : MonoBehaviour {
     public static bool aimAssist = true;
     private bool msgSoundPlayed;
 
-    static int i;
+    static int briefingPage;
     private float initialMouseX;
 
     private QualityLevel wantedQualityLevel;
@@ -338,39 +338,38 @@ public class MenuManager : MonoBehaviour {
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                Vector3 temp = Input.mousePosition;
                 // A positive value means the finger moved right. Dividing by Screen.width and
                 // multiplying by 100 turns it into a percentage of the screen width, so the same
                 // swipe works at any resolution.
-                float swipeValue = temp.x - initialMouseX;
+                float swipeValue = Input.mousePosition.x - initialMouseX;
 
                 //Check direction and if swipe passed threshold
                 if (swipeValue < 0 && Mathf.Abs(swipeValue) / Screen.width * 100 > swipeSensitivity)
                 {
-                    Debug.Log("Swipe menuButtonL!!");
-                    // i is static and shared with PauseMenu, where it picks the briefing page from
-                    // labelText. It is floored at zero here; the upper bound is set per level by
-                    // the switch below.
-                    i--;
-                    if(i <= 0)
+                    Debug.Log("Swipe Left!!");
+                    // briefingPage is static and shared with PauseMenu, where it picks the briefing
+                    // page from labelText. It is floored at zero here; the upper bound is set per
+                    // level by the switch below.
+                    briefingPage--;
+                    if(briefingPage <= 0)
                     {
-                        i = 0;
+                        briefingPage = 0;
                     }
                 }
                 else if (swipeValue > 0 && Mathf.Abs(swipeValue) / Screen.width * 100 > swipeSensitivity)
                 {
                     Debug.Log("Swipe Right!!");
-                    // There is no upper limit here. The level switch that follows clamps i every
-                    // frame before OnGUI reads it.
-                    i++;
+                    // There is no upper limit here. The level switch that follows clamps
+                    // briefingPage every frame before OnGUI reads it.
+                    briefingPage++;
                 }
             }
         }
 
         // This clamps the page index to the number of briefing pages each level fills in
         // PauseMenu: two pages (0 to 1) for these maps, three (0 to 2) for Map_6 to Map_8, and a
-        // single page for every other mode. labelText has three slots, so without the clamp i
-        // could point at an empty or missing page.
+        // single page for every other mode. labelText has three slots, so without the clamp
+        // briefingPage could point at an empty or missing page.
         switch (levelToLoad)
         {
             case "Map_1":
@@ -379,17 +378,17 @@ public class MenuManager : MonoBehaviour {
             case "Map_4":
             case "Map_5":
             case "Map_9":
-                if (i >= 1)
+                if (briefingPage >= 1)
                 {
-                    i = 1;
+                    briefingPage = 1;
                 }
                 break;
             case "Map_6":
             case "Map_7":
             case "Map_8":
-                if (i >= 2)
+                if (briefingPage >= 2)
                 {
-                    i = 2;
+                    briefingPage = 2;
                 }
                 break;
             case "Map_Endurance1":
@@ -407,7 +406,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_Practice":
                 // These modes have only one objective text, so swipes are undone and page 0 is
                 // always shown.
-                i = 0;
+                briefingPage = 0;
                 break;
         }
     }
@@ -828,8 +827,7 @@ public class MenuManager : MonoBehaviour {
         for (int i = 0; i < endCredits.Length; i++)
         {
             // With one entry, styleH = off - 20, so the text's top edge starts 20 px below the
-            // bottom of the screen and rises as off grows. The loop's i shadows the static page
-            // index.
+            // bottom of the screen and rises as off grows.
             float styleH = endCredits.Length * (-20) + (i * 20 + (off));
             GUI.color = new Color(1f, 1f, 1f);
             // The label is four screens tall so that long credit text is not clipped as it scrolls
@@ -1473,7 +1471,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_1":
                 labelText[0] = "Objective:\n Start on aircraft carrier USS Kennedy, fly to an enemy pirate supply island off the Somali coast, dodge/destroy SAMs (Surface to Air Missiles), and destroy the Supply Depots.";
                 labelText[1] = "Mission Statement:\n 08:00- Reports of multiple allied aircraft have gone down off the coast of Somalia on a small island housing a highly organized rebellion of pirates that are threatening the stability of the area. Destroy their Supply Depot and eliminate use of their anti-aircraft.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1486,7 +1484,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_2":
                 labelText[0] = "Objective:\n Enemy pirates are attacking our carrier. Protect the carrier from enemies.";
                 labelText[1] = "Mission Statement:\n (WARNING) Hostile enemy ships encroaching on our location, man your planes and prepare to take fire! Don't hesitate to kill the hostiles, PROTECT THE SHIP!";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1499,7 +1497,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_3":
                 labelText[0] = "Objective:\n Regain control of a local aircraft base off the coast of Somalia. Fight off pirate plane fighters, destroy the pirate Outpost.";
                 labelText[1] = "Mission Statement:\n 12:00- Intel found in the wreckage of the enemy vessels have led us to believe this rebellion is highly funded and trained by an unknown source and has taken possession of an allied aircraft base inland. Find the base and destroy their barracks, control towers, and guard posts.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1512,7 +1510,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_4":
                 labelText[0] = "Objective:\n Dog Fight in the Clouds.";
                 labelText[1] = "Mission Statement:\n Warning! Radar has picked up multiple blips that could be enemy aircraft, prepare for invasion! Mission Statement:\n Once the last plane is destroyed you make your way back to the aircraft carrier to land.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1525,7 +1523,7 @@ public class MenuManager : MonoBehaviour {
             case "Map_5":
                 labelText[0] = "Objective:\n Attack a B-52 protected by other planes before it gets to its' destination.";
                 labelText[1] = "Mission Statement:\n Intel has come in and it seems that those planes were the end of a convoy for a carrier plane that is making its way to Africa loaded with munitions and WMD. We must find that convoy and destroy it at all cost!";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1539,7 +1537,7 @@ public class MenuManager : MonoBehaviour {
                 labelText[0] = "Objective:\n Attack a coastal fortification. Enemy aircraft and the large gun turrets will need to be destroyed.";
                 labelText[1] = "Mission Statement:\n We have located where the convoy was headed off the coast of Africa. We are being told all arms from around the world are being funneled through this location. It is vital we find this fortification and destroy its' defenses by any means possible.";
                 labelText[2] = "Mission Statement:\n Once the enemy has been cleared, land at the fortification which we will use as home base. Take off from the aircraft carrier off the coast of Africa. Once the enemy planes and large gun turrets have been destroyed you must land on the airfield located in the middle of the enemy fortification.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1557,7 +1555,7 @@ public class MenuManager : MonoBehaviour {
                 labelText[0] = "Objective:\n Protect the convoy.";
                 labelText[1] = "Mission Statement:\n Our convoy loaded with munitions and military personnel is on its' way here, and is under attack, you must protect this convoy at all cost so we can set up a strong hold at your location!";
                 labelText[2] = "Mission Statement:\n Take off from the airfield off the coast of Africa, you will immediately see a big air convoy under attack. You must defeat all enemy aircraft before the convoy reaches zero health.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1575,7 +1573,7 @@ public class MenuManager : MonoBehaviour {
                 labelText[0] = "Mission Statement:\n Intel is coming in telling us before we fortify this enemy location, a convoy of armed vehicles is heading to an unknown location. We are not sure what they are loaded with or where they are located, scout the area and upon contact destroy all aremed vehicles.";
                 labelText[1] = "Mission Statement:\n We need to know what they were loaded with so anything not armed needs to be in contact for further review. Take off from the airfield and start scouting the local area. You will get sight of a deep canyon in the distance, upon further review you find the convoy and while getting fired upon.";
                 labelText[2] = "Mission Statement:\n In the middle of this convoy is a huge missile that could be a nuclear device. You must destroy the front and back of this convoy while keeping the missile intact, if the missile is destroyed the mission is a failure.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1594,7 +1592,7 @@ public class MenuManager : MonoBehaviour {
                     "to the surrounding warlords. We are being told they have taken over the local populous and built a huge facility that...";
                 labelText[1] = "Mission Statement:\n houses scientist prisoners who are being used to create multiple nuclear weapons. We must destroy all enemy fortifications while keeping all surrounding buildings intact, THIS IS A MUST!!" +
                     " We will then send in ground reinforcements that will secure the buildings and free the local populous.";
-                switch (i)
+                switch (briefingPage)
                 {
                     case 0:
                         GUI.Label(new Rect(swipeLabelX, swipeLabelY, swipeLabelW, swipeLabelH), "Swipe ->");
@@ -1629,16 +1627,16 @@ public class MenuManager : MonoBehaviour {
 
         GUI.Box(new Rect(0, 0, Screen.width, Screen.height * 0.8f), "Objectives Destroyed: " + CoCGameState.objectivesDestroyed + "/" + CoCGameState.objectivesToDestroy);
 
-        // labelText[i] depends on the clamp in Update. A slot left unset for the current level is
-        // null, and nothing is drawn for it.
-        GUI.Label(new Rect(Screen.width * 0.15f, Screen.height * 0.2f, Screen.width * 0.7f, Screen.height * 0.6f), labelText[i]);
+        // labelText[briefingPage] depends on the clamp in Update. A slot left unset for the
+        // current level is null, and nothing is drawn for it.
+        GUI.Label(new Rect(Screen.width * 0.15f, Screen.height * 0.2f, Screen.width * 0.7f, Screen.height * 0.6f), labelText[briefingPage]);
 
         GUI.contentColor = Color.cyan;
         if (GUI.Button(new Rect(0, Screen.height - Screen.height * 0.2f, Screen.width * 0.25f, Screen.height * 0.2f), "Play"))
         {
             // The page index is reset so the next pause or level opens on the first page of its
             // briefing.
-            i = 0;
+            briefingPage = 0;
             Time.timeScale = 1f;
             menuState = MenuState.none;
             CoCGameState.gameState = CoCGameState.GameState.gPlay;
@@ -1648,14 +1646,14 @@ public class MenuManager : MonoBehaviour {
         }
         else if (GUI.Button(new Rect(Screen.width * 0.25f, Screen.height - Screen.height * 0.2f, Screen.width * 0.25f, Screen.height * 0.2f), "Main Menu"))
         {
-            i = 0;
+            briefingPage = 0;
             CoCGameState.loadNewLevel("Menu");
             menuState = MenuState.mainMenu;
             Time.timeScale = 1f;
         }
         else if (GUI.Button(new Rect(Screen.width * 0.5f, Screen.height - Screen.height * 0.2f, Screen.width * 0.25f, Screen.height * 0.2f), "Restart"))
         {
-            i = 0;
+            briefingPage = 0;
             // Restart reloads the active scene by index, not by levelToLoad.
             CoCGameState.loadNewLevel(Application.loadedLevel);
             Time.timeScale = 1f;
@@ -2140,18 +2138,18 @@ public class MenuManager : MonoBehaviour {
 
         prevState = MenuState.pause;
 
-        string studAssistText;
+        string aimAssistText;
 
         if (aimAssist == false)
         {
-            studAssistText = "Turn Aim Assist on";
+            aimAssistText = "Turn Aim Assist on";
         }
         else
         {
-            studAssistText = "Turn Aim Assist off";
+            aimAssistText = "Turn Aim Assist off";
         }
 
-        if (GUI.Button(new Rect(menuButtonL[0], menuButtonT[0], Screen.width * 0.5f, menuButtonH), studAssistText))
+        if (GUI.Button(new Rect(menuButtonL[0], menuButtonT[0], Screen.width * 0.5f, menuButtonH), aimAssistText))
         {
             if (aimAssist == true)
             {

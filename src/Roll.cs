@@ -44,11 +44,11 @@ public class Roll : MonoBehaviour {
 
 	void whatSideIsTargetOn() {
 		Vector3 transformToRay = parent.targetVect - nose.position;
-		Ray targetVect = new Ray(nose.position, transformToRay);
+		Ray rayToTarget = new Ray(nose.position, transformToRay);
 		RaycastHit info;
-		int uhLeayer = 1<<17;
+		int sideLayerMask = 1<<17;
 		
-		if(Physics.Raycast(targetVect, out info, 15.0f, uhLeayer)) {
+		if(Physics.Raycast(rayToTarget, out info, 15.0f, sideLayerMask)) {
 
 			switch(info.collider.name) {
 				case "LeftSide":

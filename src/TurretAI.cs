@@ -65,7 +65,7 @@ public class TurretAI : MonoBehaviour {
 	/// before turnRate becomes radians.
 	/// </summary>
 	void DifficultySettings() {
-		float tempTRAT = turnRate;
+		float tempTurnRate = turnRate;
 		float tempAgroDis = agroDistance;
 		float tempShootAngle = shootAngle;
 		float tempFireRate = gunManager.fireRate;
@@ -82,7 +82,7 @@ public class TurretAI : MonoBehaviour {
 		switch(CoCGameState.difficulty) {
 			
 		case CoCGameState.Difficulty.easy:
-			turnRate = tempTRAT * 0.5f;
+			turnRate = tempTurnRate * 0.5f;
 			shootAngle = tempShootAngle * 0.5f;
 			agroDistance = tempAgroDis * 0.5f;
 			gunManager.fireRate = tempFireRate * 0.5f;
@@ -104,7 +104,7 @@ public class TurretAI : MonoBehaviour {
 			break;
 			
 		case CoCGameState.Difficulty.hard:
-			turnRate = tempTRAT * 2f;
+			turnRate = tempTurnRate * 2f;
 			shootAngle = tempShootAngle * 2f;
 			agroDistance = tempAgroDis * 1.5f;
 			gunManager.fireRate = tempFireRate * 2f;
