@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class DefenseObjective : MonoBehaviour {
 
-	//Item 5 - A script which prevents you from winning and causes you to lose the game
+	//A script which prevents you from winning and causes you to lose the game
 	//if you let all Defense objectives to be destroyed
 
 	HealthBehaviour hp;

@@ -48,7 +48,7 @@ public class GroundUnit : MonoBehaviour {
 		
 		// 180 degrees times pi/180 gives about 3.14 rad/s, the unit RotateTowards expects for its
 		// step.
-		turnRate *= 0.01745329f;//convert to radians per second
+		turnRate *= Mathf.Deg2Rad;//convert to radians per second
 		
 		if(target == null) 
 		{

@@ -57,7 +57,7 @@ public class HealthBar : MonoBehaviour{
 			
 			// Damage is added as a fraction of the maximum, so 25 of 100 lost adds 0.25; healing
 			// subtracts and is floored at 0.
-			healthToDrain += (float)(lastHealthValue - healthBhvr.health) / (float)maxHealth; // add to current value 
+			healthToDrain += (float)(lastHealthValue - healthBhvr.health) / maxHealth; // add to current value 
 			if(healthToDrain <= 0.0f) 
 			{
 				healthToDrain = 0.0f;
@@ -65,7 +65,7 @@ public class HealthBar : MonoBehaviour{
 			
 			lastHealthValue = healthBhvr.health;
 			
-			healthPercentage = (float)lastHealthValue / (float)maxHealth;
+			healthPercentage = (float)lastHealthValue / maxHealth;
 			healthBarWidth = Screen.width /2 * healthPercentage;
 			
 		}

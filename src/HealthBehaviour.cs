@@ -133,7 +133,7 @@ public class HealthBehaviour : MonoBehaviour {
 			
 		}//end health <= 0
 		
-		healthPercentage = (float)health / (float)maxHealth;
+		healthPercentage = (float)health / maxHealth;
 		
 	}//
 	

@@ -63,9 +63,9 @@ public class MoveAirplane : MonoBehaviour {
 		accelCalibrated=Input.acceleration;
 		bulletHit=BulletHit;
 		
-		// 0.017453292 converts degrees to radians, so 120 deg/s becomes about 0.209 rad/s for
+		// Deg2Rad converts degrees to radians, so 120 deg/s becomes about 0.209 rad/s for
 		// RotateTowards.
-		autoAimTurnRate=0.017453292f*turnRate*0.1f;//rotate in a smaller 10% time frame than regulat turnrate during auto aim
+		autoAimTurnRate=Mathf.Deg2Rad*turnRate*0.1f;//rotate in a smaller 10% time frame than regulat turnrate during auto aim
 		
 		boundary=Boundary;
 		maxAltitude=MaxAltitude;
@@ -372,7 +372,7 @@ public class MoveAirplane : MonoBehaviour {
 			newPos.y=maxAltitude;
 			
 			//increase autopilot's pitch down rate
-			float amt= 0.017453292f*turnRate*1.1f *Time.deltaTime; //natural to the plane
+			float amt= Mathf.Deg2Rad*turnRate*1.1f *Time.deltaTime; //natural to the plane
 			
 			//horizonize
 			myTransform.forward=Vector3.RotateTowards(myTransform.forward, Vector3.down, amt, 0.0f);
@@ -394,7 +394,7 @@ public class MoveAirplane : MonoBehaviour {
 			Vector3 v=new Vector3(0.0f, myTransform.position.y, 0.0f)-myTransform.position;
 			v.Normalize();
 			
-			float amt=0.017453292f*turnRate*1.1f*Time.deltaTime; //increase turn rate (try 1.1), 
+			float amt=Mathf.Deg2Rad*turnRate*1.1f*Time.deltaTime; //increase turn rate (try 1.1), 
 			
 			target=Vector3.RotateTowards(transform.forward, v, amt, 0.0f);
 			// Flattening keeps the turn-back level; the next frame re-evaluates the boundary.
