@@ -54,7 +54,6 @@ public static class Scenes
 	{
 		for (int other = 0; other < 32; other++)
 			Physics.IgnoreLayerCollision(layer, other, System.Array.IndexOf(others, other) < 0);
-		foreach (int other in others) Physics.IgnoreLayerCollision(layer, other, false);
 	}
 
 	// ------------------------------------------------------------------ building blocks
