@@ -84,7 +84,10 @@ namespace UnityEngine
 
 		static string Name(Texture image) { return image == null ? "" : image.name; }
 
-		static Vector3 Pointer() { return new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0); }
+		/// <summary>A point in input pixels (from the bottom left) in GUI coordinates (from the top left).</summary>
+		static Vector3 ToGui(Vector3 point) { return new Vector3(point.x, Screen.height - point.y, 0); }
+
+		static Vector3 Pointer() { return ToGui(Input.mousePosition); }
 
 		public static void Label(Rect position, string text) { Record("Label", position, text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text); }
@@ -96,8 +99,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text)
 		{
 			Record("Button", position, text);
-			Vector3 press = new Vector3(Input.pressedAt.x, Screen.height - Input.pressedAt.y, 0);
-			if (used || !Input.mouseUp || !position.Contains(press) || !position.Contains(Pointer())) return false;
+			if (used || !Input.mouseUp || !position.Contains(ToGui(Input.pressedAt)) || !position.Contains(Pointer())) return false;
 			return used = true;
 		}
 
